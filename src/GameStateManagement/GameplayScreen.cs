@@ -662,8 +662,10 @@ namespace GameStateManagement
                             
                             
                             // The music bed is muted rather than stopped. Nothing after this point
-                            // is left running to set the volume again.
+                            // is left running to set the volume again: the rest of this update,
+                            // whose house check would turn it back up, is skipped.
                             MediaPlayer.Volume = 0;
+                            return;
                         }
 
                         // Rain is tried every 5 * 60 = 300 counted seconds, and it only starts if
@@ -722,7 +724,6 @@ namespace GameStateManagement
                         fightInteraction(gameTime);
                         playerInsideHouseInteraction();
                     }
-                }
                 else
                 {
                     if (coma == false)
@@ -748,6 +749,7 @@ namespace GameStateManagement
                         if (elapsedCounterPause > 10)
                         {
                             paused = false;
+                            elapsedCounterPause = 0;
                             // This sets up the one-off move to the respawn point for the next
                             // update of play.
                             wtf = true;
@@ -766,6 +768,7 @@ namespace GameStateManagement
 
                         }
                     }
+                }
                 }
             }
         }

@@ -116,18 +116,22 @@ namespace GameStateManagement.Tests
             }
         }
 
-        /// <summary>Runs a step in the game loop and returns its result.</summary>
-        public T Run<T>(Func<T> step)
+        /// <summary>Runs a step in each of the next updates, one after another, and returns their results.</summary>
+        public T[] Each<T>(int updates, Func<int, T> step)
         {
-            T result = default;
+            var results = new T[updates];
             Exception error = null;
-            var done = new ManualResetEventSlim();
-            steps.Enqueue(() =>
+            var done = new CountdownEvent(updates);
+            for (int i = 0; i < updates; i++)
             {
-                try { result = step(); }
-                catch (Exception e) { error = e; }
-                done.Set();
-            });
+                int update = i;
+                steps.Enqueue(() =>
+                {
+                    try { results[update] = step(update); }
+                    catch (Exception e) { error = e; }
+                    done.Signal();
+                });
+            }
             DateTime end = DateTime.Now.AddSeconds(60);
             while (!done.Wait(100))
             {
@@ -137,8 +141,11 @@ namespace GameStateManagement.Tests
             }
             if (error != null)
                 throw new Exception("A step failed", error);
-            return result;
+            return results;
         }
+
+        /// <summary>Runs a step in the game loop and returns its result.</summary>
+        public T Run<T>(Func<T> step) { return Each(1, update => step())[0]; }
 
         public void Run(Action step) { Run(() => { step(); return 0; }); }
 

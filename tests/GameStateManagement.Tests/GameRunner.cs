@@ -75,7 +75,6 @@ namespace GameStateManagement.Tests
 
         public GameStateManagementGame Game { get; private set; }
         public GameplayScreen Screen { get; private set; }
-        public bool Ended { get { return ended.IsSet; } }
 
         GameRunner()
         {
@@ -235,7 +234,6 @@ namespace GameStateManagement.Tests
                 Keys.Up => 0x40000052,
                 Keys.Down => 0x40000051,
                 Keys.Left => 0x40000050,
-                Keys.Right => 0x4000004F,
                 Keys.LeftShift => 0x400000E1,
                 Keys.Enter => 13,
                 Keys.Escape => 27,
@@ -249,11 +247,7 @@ namespace GameStateManagement.Tests
         public void Dispose()
         {
             if (!ended.IsSet)
-                Run(() =>
-                {
-                    Screen.Shutdown();
-                    Game.Exit();
-                });
+                Run(() => Game.Exit());
             ended.Wait();
         }
     }

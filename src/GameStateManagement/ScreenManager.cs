@@ -64,7 +64,7 @@ namespace GameStateManagement
 
         public override void Draw(GameTime gameTime)
         {
-            foreach (GameScreen screen in screens.ToArray())
+            foreach (GameScreen screen in screens)
             {
                 if (screen.ScreenState != ScreenState.Hidden)
                     screen.Draw(gameTime);

@@ -246,8 +246,14 @@ namespace GameStateManagement.Tests
 
         public void Dispose()
         {
+            // Every sound is stopped first, so that no song or cue is still streaming as the
+            // process ends.
             if (!ended.IsSet)
-                Run(() => Game.Exit());
+                Run(() =>
+                {
+                    Screen.Shutdown();
+                    Game.Exit();
+                });
             ended.Wait();
         }
     }

@@ -50,7 +50,10 @@ namespace GameStateManagement
         /// </summary>
         public void setDirection(Vector2 direction)
         {
-            listener.Forward = new Vector3(direction.X, 0f, direction.Y);
+            // A hair under unit length: Cue.Apply3D pans by a dot product with Up x Forward, and
+            // SoundEffectInstance.Pan throws past ±1, which float rounding reaches for a sound
+            // lying exactly to the player's right or left.
+            listener.Forward = new Vector3(direction.X, 0f, direction.Y) * 0.999f;
             listener.Up = Vector3.Up;
             cue.Apply3D(listener, emitter);
         }

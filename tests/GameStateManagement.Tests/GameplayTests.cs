@@ -78,9 +78,13 @@ namespace GameStateManagement.Tests
                     {
                         var heard = (AudioListener)listener.GetValue(game.Get<Sonido>(cue));
                         Assert.Equal(new Vector3(300, 0, 90), heard.Position);
-                        Assert.Equal(1, heard.Forward.Z, 3);
+                        Assert.Equal(1, heard.Forward.Z, 2);
                     }
                 });
+
+                // The baby's cry exactly on the player's right: rounding must not pan it past 1.
+                game.Place(120.43631f, 275.0038f, MathHelper.ToRadians(1));
+                game.Frames(3);
 
                 game.Wait(() => game.Get<bool>("showCar"));
                 Vector2[] car = game.Each(2, update => game.Get<Sprite>("car").Position);

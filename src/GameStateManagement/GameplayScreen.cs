@@ -37,6 +37,12 @@ namespace GameStateManagement
          
         private GraphicsDevice device;
         KeyboardState oldState;
+        /// <summary>
+        /// The keys of the previous update of play, for the interactions that act when Space goes
+        /// down or up. oldState can't tell them: UpdateInput has already set it to this update's
+        /// keys when they run.
+        /// </summary>
+        KeyboardState oldInteractionState;
         float angle;
         /// <summary>
         /// This is the distance in pixels between player and car at which the car counts as hitting
@@ -253,6 +259,10 @@ namespace GameStateManagement
         bool paused = false;
         bool pauseKeyDown = false;
         bool pausedForGuide = false;
+        /// <summary>
+        /// The cues and instances that Pause found playing and paused, the ones Resume plays on.
+        /// </summary>
+        List<object> pausedSounds = new List<object>();
 
         int crazyLaughInteractionDistance = 100;
 
@@ -462,6 +472,13 @@ namespace GameStateManagement
         public override void UnloadContent()
         {
             content.Unload();
+            blindfoldContent.Unload();
+            soundBank.Dispose();
+            waveBank.Dispose();
+            engine.Dispose();
+            foreach (Texture2D texture in new[] { blank, playerCircleTexture, carCircleTexture, dogCircleTexture, keysCircleTexture, babyCircleTexture,
+                motherCircleTexture, crazyLaughCircleTexture, tvCircleTexture, glassCircleTexture, radioCircleTexture })
+                texture.Dispose();
         }
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus,
@@ -723,6 +740,7 @@ namespace GameStateManagement
                         babyInteraction();
                         fightInteraction(gameTime);
                         playerInsideHouseInteraction();
+                        oldInteractionState = currentState;
                     }
                 else
                 {
@@ -936,6 +954,7 @@ namespace GameStateManagement
                     {
                         stepsSoundInstance.Play();
                         stepsRoadSoundInstance.Play();
+                        stepsIndoorSoundInstance.Play();
 
                         if (dogFree == true)
                             dogWalkingSoundInstance.Play();
@@ -1881,7 +1900,7 @@ namespace GameStateManagement
                         }
 
                         // The death breath plays once per approach, in the 100 to 150 px ring.
-                        // breathOD is set again when the player leaves the 100 px range.
+                        // breathOD is set again when the player is 150 px or more away.
                         if (getLaughDistance() > 100 && getLaughDistance() < 150)
                         {
                             if (breathOD == true)
@@ -2046,9 +2065,10 @@ namespace GameStateManagement
                         }
                         else
                         {
-                            // Leaving the 100 px range resets every one-shot flag and the hit
-                            // count, so the next approach starts the fight over.
-                            breathOD = true;
+                            // Leaving the 100 px range resets every one-shot flag but the breath's,
+                            // and the hit count, so the next approach starts the fight over.
+                            if (getLaughDistance() >= 150)
+                                breathOD = true;
                             beatingPlay = true;
                             fightInteractionPlay = true;
                             fightInteractionPlay2 = true;
@@ -2086,8 +2106,9 @@ namespace GameStateManagement
                     if (currentRadio.State == SoundState.Stopped)
                         staticSound.getCue().Resume();
                 }
-                else if (oldState.IsKeyUp(Keys.Space))
+                else if (oldInteractionState.IsKeyDown(Keys.Space))
                 {
+                    // Letting Space go stops the clip and moves the dial on to the next one.
                     currentRadio = radioSounds.ElementAt(radioPosition);
                     if (currentRadio.State == SoundState.Playing)
                         currentRadio.Stop();
@@ -2211,11 +2232,12 @@ namespace GameStateManagement
                     playHint = false;
                 }
 
-                if (currentState.IsKeyDown(Keys.Space))
+                if (currentState.IsKeyDown(Keys.Space) && oldInteractionState.IsKeyUp(Keys.Space))
                 {
                     Console.WriteLine("=== SPACE HIT");
-                    // newsOn tracks which channel is playing. Each Space toggles between the two
-                    // cues. The cues are paused rather than stopped, so both keep their place.
+                    // newsOn tracks which channel is playing. Each press of Space toggles between
+                    // the two cues. The cues are paused rather than stopped, so both keep their
+                    // place.
                     if (newsOn == false)
                     {
                         if (tvSoundChannel0.getCue().IsPlaying)
@@ -2576,144 +2598,182 @@ namespace GameStateManagement
             fountain.getCue().Stop(AudioStopOptions.AsAuthored);
             church.getCue().Stop(AudioStopOptions.AsAuthored);
             birds.getCue().Stop(AudioStopOptions.AsAuthored);
+            finalInstance.Stop();
+            glassBreak.getCue().Stop(AudioStopOptions.AsAuthored);
         }
 
         /// <summary>
-        /// This pauses each sound in the same order Shutdown lists them, so Resume can pick all of
-        /// them up again.
+        /// This pauses each playing sound in the same order Shutdown lists them, and notes it, so
+        /// Resume picks up just these again.
         /// </summary>
         public void Pause() {
-              motherSadTalk.getCue().Pause();
-              motherHappySoundInstance.Pause();
-              dogRosnarSoundInstance.Pause();
+              pauseSound(motherSadTalk.getCue());
+              pauseSound(motherHappySoundInstance);
+              pauseSound(dogRosnarSoundInstance);
               MediaPlayer.Pause();
-              gruntsInstance.Pause();
-              breathOfDeathInstance.Pause();
-              arghSoundInstance.Pause();
-              fightSoundInstance.Pause();
-              dogAngrySoundInstance.Pause();
-              punchSound1Instance.Pause();
-              punchSound2Instance.Pause();
-              punchSound3Instance.Pause();
-              punchSound4Instance.Pause();
-              rainSoundInstance.Pause();
-              planeSoundInstance.Pause();
-              stepsSoundInstance.Pause();
-              stepsIndoorSoundInstance.Pause();
-              stepsRoadSoundInstance.Pause();
-              runningSoundInstance.Pause();
-              ouchSoundInstance.Pause();
-              bumpSoundInstance.Pause();
-              interactionSuccessSoundInstance.Pause();
-              interactionFailureSoundInstance.Pause();
-              keysSoundInstance.Pause();
-              chainSoundInstance.Pause();
-              achievementSoundInstance.Pause();
-              dogHappySoundInstance.Pause();
-              dogWalkingSoundInstance.Pause();
-              keysGroundInstance.Pause();
-              keysCatchInstance.Pause();
-              radioLonely.getCue().Pause();
-              dogGanir.getCue().Pause();
-              carSound.getCue().Pause();
-              staticSound.getCue().Pause();
-              laugh.getCue().Pause();
-              babyMusicBox.getCue().Pause();
-              breaksSoundInstance.Pause();
-              hitSoundInstance.Pause();
-              playerHitSoundInstance.Pause();
-              babyCry.getCue().Pause();
-              babyHappy.getCue().Pause();
-              babyWithPlayer.getCue().Pause();
-              motherSad.getCue().Pause();
-              tvSoundChannel0.getCue().Pause();
-              tvSoundChannel1.getCue().Pause();
-              doorSqueak.getCue().Pause();
-              radio01SoundInstance.Pause();
-              radio02SoundInstance.Pause();
-              radio03SoundInstance.Pause();
-              radio04SoundInstance.Pause();
-              radio05SoundInstance.Pause();
-              radio06SoundInstance.Pause();
-              radio07SoundInstance.Pause();
-              radio08SoundInstance.Pause();
-              radio09SoundInstance.Pause();
-              radio10SoundInstance.Pause();
-              radio11SoundInstance.Pause();
-              radio12SoundInstance.Pause();
-              radio13SoundInstance.Pause();
-              fountain.getCue().Pause();
-              church.getCue().Pause();
-              birds.getCue().Pause();
+              pauseSound(gruntsInstance);
+              pauseSound(breathOfDeathInstance);
+              pauseSound(arghSoundInstance);
+              pauseSound(fightSoundInstance);
+              pauseSound(dogAngrySoundInstance);
+              pauseSound(punchSound1Instance);
+              pauseSound(punchSound2Instance);
+              pauseSound(punchSound3Instance);
+              pauseSound(punchSound4Instance);
+              pauseSound(rainSoundInstance);
+              pauseSound(planeSoundInstance);
+              pauseSound(stepsSoundInstance);
+              pauseSound(stepsIndoorSoundInstance);
+              pauseSound(stepsRoadSoundInstance);
+              pauseSound(runningSoundInstance);
+              pauseSound(ouchSoundInstance);
+              pauseSound(bumpSoundInstance);
+              pauseSound(interactionSuccessSoundInstance);
+              pauseSound(interactionFailureSoundInstance);
+              pauseSound(keysSoundInstance);
+              pauseSound(chainSoundInstance);
+              pauseSound(achievementSoundInstance);
+              pauseSound(dogHappySoundInstance);
+              pauseSound(dogWalkingSoundInstance);
+              pauseSound(keysGroundInstance);
+              pauseSound(keysCatchInstance);
+              pauseSound(radioLonely.getCue());
+              pauseSound(dogGanir.getCue());
+              pauseSound(carSound.getCue());
+              pauseSound(staticSound.getCue());
+              pauseSound(laugh.getCue());
+              pauseSound(babyMusicBox.getCue());
+              pauseSound(breaksSoundInstance);
+              pauseSound(hitSoundInstance);
+              pauseSound(playerHitSoundInstance);
+              pauseSound(babyCry.getCue());
+              pauseSound(babyHappy.getCue());
+              pauseSound(babyWithPlayer.getCue());
+              pauseSound(motherSad.getCue());
+              pauseSound(tvSoundChannel0.getCue());
+              pauseSound(tvSoundChannel1.getCue());
+              pauseSound(doorSqueak.getCue());
+              pauseSound(radio01SoundInstance);
+              pauseSound(radio02SoundInstance);
+              pauseSound(radio03SoundInstance);
+              pauseSound(radio04SoundInstance);
+              pauseSound(radio05SoundInstance);
+              pauseSound(radio06SoundInstance);
+              pauseSound(radio07SoundInstance);
+              pauseSound(radio08SoundInstance);
+              pauseSound(radio09SoundInstance);
+              pauseSound(radio10SoundInstance);
+              pauseSound(radio11SoundInstance);
+              pauseSound(radio12SoundInstance);
+              pauseSound(radio13SoundInstance);
+              pauseSound(fountain.getCue());
+              pauseSound(church.getCue());
+              pauseSound(birds.getCue());
+              pauseSound(finalInstance);
+              pauseSound(glassBreak.getCue());
         }
 
         /// <summary>
-        /// This is the mirror of Pause. It resumes every cue and instance together with the music
-        /// bed.
+        /// This is the mirror of Pause. It resumes the cues and instances that Pause paused together
+        /// with the music bed, so what play itself holds paused or stopped stays so.
         /// </summary>
         public void Resume() {
-            motherSadTalk.getCue().Resume();
-            motherHappySoundInstance.Resume();
-            dogRosnarSoundInstance.Resume();
+            resumeSound(motherSadTalk.getCue());
+            resumeSound(motherHappySoundInstance);
+            resumeSound(dogRosnarSoundInstance);
             MediaPlayer.Resume();
-            gruntsInstance.Resume();
-            breathOfDeathInstance.Resume();
-            arghSoundInstance.Resume();
-            fightSoundInstance.Resume();
-            dogAngrySoundInstance.Resume();
-            punchSound1Instance.Resume();
-            punchSound2Instance.Resume();
-            punchSound3Instance.Resume();
-            punchSound4Instance.Resume();
-            rainSoundInstance.Resume();
-            planeSoundInstance.Resume();
-            stepsSoundInstance.Resume();
-            stepsIndoorSoundInstance.Resume();
-            stepsRoadSoundInstance.Resume();
-            runningSoundInstance.Resume();
-            ouchSoundInstance.Resume();
-            bumpSoundInstance.Resume();
-            interactionSuccessSoundInstance.Resume();
-            interactionFailureSoundInstance.Resume();
-            keysSoundInstance.Resume();
-            chainSoundInstance.Resume();
-            achievementSoundInstance.Resume();
-            dogHappySoundInstance.Resume();
-            dogWalkingSoundInstance.Resume();
-            keysGroundInstance.Resume();
-            keysCatchInstance.Resume();
-            radioLonely.getCue().Resume();
-            dogGanir.getCue().Resume();
-            carSound.getCue().Resume();
-            staticSound.getCue().Resume();
-            laugh.getCue().Resume();
-            babyMusicBox.getCue().Resume();
-            breaksSoundInstance.Resume();
-            hitSoundInstance.Resume();
-            playerHitSoundInstance.Resume();
-            babyCry.getCue().Resume();
-            babyHappy.getCue().Resume();
-            babyWithPlayer.getCue().Resume();
-            motherSad.getCue().Resume();
-            tvSoundChannel0.getCue().Resume();
-            tvSoundChannel1.getCue().Resume();
-            doorSqueak.getCue().Resume();
-            radio01SoundInstance.Resume();
-            radio02SoundInstance.Resume();
-            radio03SoundInstance.Resume();
-            radio04SoundInstance.Resume();
-            radio05SoundInstance.Resume();
-            radio06SoundInstance.Resume();
-            radio07SoundInstance.Resume();
-            radio08SoundInstance.Resume();
-            radio09SoundInstance.Resume();
-            radio10SoundInstance.Resume();
-            radio11SoundInstance.Resume();
-            radio12SoundInstance.Resume();
-            radio13SoundInstance.Resume();
-            fountain.getCue().Resume();
-            church.getCue().Resume();
-            birds.getCue().Resume();
+            resumeSound(gruntsInstance);
+            resumeSound(breathOfDeathInstance);
+            resumeSound(arghSoundInstance);
+            resumeSound(fightSoundInstance);
+            resumeSound(dogAngrySoundInstance);
+            resumeSound(punchSound1Instance);
+            resumeSound(punchSound2Instance);
+            resumeSound(punchSound3Instance);
+            resumeSound(punchSound4Instance);
+            resumeSound(rainSoundInstance);
+            resumeSound(planeSoundInstance);
+            resumeSound(stepsSoundInstance);
+            resumeSound(stepsIndoorSoundInstance);
+            resumeSound(stepsRoadSoundInstance);
+            resumeSound(runningSoundInstance);
+            resumeSound(ouchSoundInstance);
+            resumeSound(bumpSoundInstance);
+            resumeSound(interactionSuccessSoundInstance);
+            resumeSound(interactionFailureSoundInstance);
+            resumeSound(keysSoundInstance);
+            resumeSound(chainSoundInstance);
+            resumeSound(achievementSoundInstance);
+            resumeSound(dogHappySoundInstance);
+            resumeSound(dogWalkingSoundInstance);
+            resumeSound(keysGroundInstance);
+            resumeSound(keysCatchInstance);
+            resumeSound(radioLonely.getCue());
+            resumeSound(dogGanir.getCue());
+            resumeSound(carSound.getCue());
+            resumeSound(staticSound.getCue());
+            resumeSound(laugh.getCue());
+            resumeSound(babyMusicBox.getCue());
+            resumeSound(breaksSoundInstance);
+            resumeSound(hitSoundInstance);
+            resumeSound(playerHitSoundInstance);
+            resumeSound(babyCry.getCue());
+            resumeSound(babyHappy.getCue());
+            resumeSound(babyWithPlayer.getCue());
+            resumeSound(motherSad.getCue());
+            resumeSound(tvSoundChannel0.getCue());
+            resumeSound(tvSoundChannel1.getCue());
+            resumeSound(doorSqueak.getCue());
+            resumeSound(radio01SoundInstance);
+            resumeSound(radio02SoundInstance);
+            resumeSound(radio03SoundInstance);
+            resumeSound(radio04SoundInstance);
+            resumeSound(radio05SoundInstance);
+            resumeSound(radio06SoundInstance);
+            resumeSound(radio07SoundInstance);
+            resumeSound(radio08SoundInstance);
+            resumeSound(radio09SoundInstance);
+            resumeSound(radio10SoundInstance);
+            resumeSound(radio11SoundInstance);
+            resumeSound(radio12SoundInstance);
+            resumeSound(radio13SoundInstance);
+            resumeSound(fountain.getCue());
+            resumeSound(church.getCue());
+            resumeSound(birds.getCue());
+            resumeSound(finalInstance);
+            resumeSound(glassBreak.getCue());
+        }
+
+        private void pauseSound(Cue cue)
+        {
+            if (cue.IsPlaying && !cue.IsPaused)
+            {
+                cue.Pause();
+                pausedSounds.Add(cue);
+            }
+        }
+
+        private void pauseSound(SoundEffectInstance sound)
+        {
+            if (sound.State == SoundState.Playing)
+            {
+                sound.Pause();
+                pausedSounds.Add(sound);
+            }
+        }
+
+        // SoundEffectInstance.Resume would start a stopped sound, so only what Pause paused is
+        // resumed.
+        private void resumeSound(Cue cue)
+        {
+            if (pausedSounds.Remove(cue))
+                cue.Resume();
+        }
+
+        private void resumeSound(SoundEffectInstance sound)
+        {
+            if (pausedSounds.Remove(sound))
+                sound.Resume();
         }
     }
 }

@@ -152,36 +152,35 @@ namespace GameStateManagement.Tests
                     game.Get<int>("radioPosition") == position));
                 game.Up(Keys.Space);
 
-                // While Space is up the dial moves on a clip an update, back to the first after the 13th.
-                int[] dial = game.Each(2, update => game.Get<int>("radioPosition"));
-                Assert.Equal((dial[0] + 1) % 13, dial[1]);
-                dial = game.Each(2, update =>
-                {
-                    int reached = game.Get<int>("radioPosition");
-                    game.Set("radioPosition", 12);
-                    return reached;
-                });
-                Assert.Equal(0, dial[1]);
+                // Letting Space go moves the dial on one clip, back to the first after the 13th,
+                // and it stays there while Space is up.
+                int[] dial = game.Each(3, update => game.Get<int>("radioPosition"));
+                Assert.Equal(new[] { position + 1, position + 1, position + 1 }, dial);
+                game.Run(() => game.Set("radioPosition", 12));
+                game.Press(Keys.Space);
+                Assert.Equal(0, game.Run(() => game.Get<int>("radioPosition")));
             });
         }
 
         [Fact]
-        public void SpaceSwitchesTheTvChannelOnceAnUpdate()
+        public void SpaceSwitchesTheTvChannelOnceAPress()
         {
             GameRunner.Play(game =>
             {
                 game.Place(875, 690);
                 Assert.True(game.Run(() => !game.Cue("tvSoundChannel0").IsPaused && game.Cue("tvSoundChannel1").IsPaused));
-                game.Down(Keys.Space);
-                bool[] news = game.Each(3, update =>
+                foreach (bool newsOn in new[] { true, false })
                 {
-                    Assert.NotEqual(game.Cue("tvSoundChannel0").IsPaused, game.Cue("tvSoundChannel1").IsPaused);
-                    return game.Get<bool>("newsOn");
-                });
-                game.Up(Keys.Space);
-                Assert.NotEqual(news[0], news[1]);
-                Assert.NotEqual(news[1], news[2]);
-                Assert.True(game.Run(() => game.Cue("tvSoundChannel0").IsPlaying && game.Cue("tvSoundChannel1").IsPlaying));
+                    game.Down(Keys.Space);
+                    bool[] news = game.Each(3, update =>
+                    {
+                        Assert.Equal(newsOn, game.Cue("tvSoundChannel0").IsPaused);
+                        Assert.NotEqual(game.Cue("tvSoundChannel0").IsPaused, game.Cue("tvSoundChannel1").IsPaused);
+                        return game.Get<bool>("newsOn");
+                    });
+                    game.Up(Keys.Space);
+                    Assert.Equal(new[] { newsOn, newsOn, newsOn }, news);
+                }
             });
         }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -19,6 +20,8 @@ namespace GameStateManagement.Tests
 
                 game.Press(Keys.Enter);
                 Assert.True(game.Run(() => game.Screens().Count == 1 && !game.Cue("radioLonely").IsPaused));
+                // What play holds paused or stopped stays so: the second TV channel, the rain.
+                Assert.True(game.Run(() => game.Cue("tvSoundChannel1").IsPaused && game.Sound("rainSoundInstance") == SoundState.Stopped));
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
 
                 game.Press(Keys.Escape);

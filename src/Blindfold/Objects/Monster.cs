@@ -71,6 +71,7 @@ namespace Blindfold.Objects
                 }
 
                 newPos = this.position + new Vector3(0, dirS.Y, 0) * move * (float)gameTime.ElapsedGameTime.Milliseconds;
+                isSolid = false;
                 foreach (Wall w in walls)
                 {
                     if (new Rectangle((int)newPos.X, (int)newPos.Y, 16, 16).Intersects(new Rectangle((int)w.POSITION.X, (int)w.POSITION.Y, 16, 16)))

@@ -110,8 +110,8 @@ namespace Blindfold.Objects
                 float newAngle = (float)(Math.Atan2(this.look.X, this.look.Y) + Math.Atan2(-dirS.X, dirS.Y));
                 dirS = new Vector2((float)Math.Cos(newAngle), (float)Math.Sin(newAngle));
 
-                // Rumble is cleared on each moving frame and set again below only if a wall blocks
-                // a step.
+                // Rumble is cleared on every frame, here when moving and in the else below when
+                // idle, and set again below only if a wall blocks a step.
                 ObjManager.GAME.INPUTMANAGER.vibrateGamepad(0, 0);
 
                 // X and Y are tried as separate steps, and Y starts from the position after the X
@@ -138,6 +138,7 @@ namespace Blindfold.Objects
                 }
 
                 newPos = this.position + new Vector3(0, dirS.Y, 0) * move * (float)gameTime.ElapsedGameTime.Milliseconds;
+                isSolid = false;
                 foreach (Wall w in walls)
                 {
                     if (new Rectangle((int)newPos.X, (int)newPos.Y, 16, 16).Intersects(new Rectangle((int)w.POSITION.X, (int)w.POSITION.Y, 16, 16)))
@@ -164,6 +165,10 @@ namespace Blindfold.Objects
                 // sneaking. Walking straight at 16 ms per frame takes 16 off per frame, one step
                 // per 500 ms. A diagonal (speed about 0.707) stretches that to about 707 ms.
                 soundtimer -= speed * (move * 100);
+            }
+            else
+            {
+                ObjManager.GAME.INPUTMANAGER.vibrateGamepad(0, 0);
             }
 
             // The timer only drops while moving, so standing still never plays a step. It resets

@@ -327,7 +327,7 @@ namespace GameStateManagement
         /// <summary>
         /// When set, this sends the player to the respawn point on the next update of play.
         /// </summary>
-        bool wtf = false;
+        bool respawnPending = false;
         bool isRoad = false;
 
         Sprite tvCircle;
@@ -501,13 +501,13 @@ namespace GameStateManagement
 
                     if (paused == false && coma == false)
                     {
-                        // wtf asks for a one-off move to the respawn point (screenWidth - 100, 50)
-                        // on the first update of play after it was set. It is cleared first so the
-                        // move happens only once.
-                        if (wtf == true)
+                        // respawnPending asks for a one-off move to the respawn point (screenWidth -
+                        // 100, 50) on the first update of play after it was set. It is cleared
+                        // first so the move happens only once.
+                        if (respawnPending == true)
                         {
-                            wtf = false;
-                            updatePlayer();
+                            respawnPending = false;
+                            respawnPlayer();
                         }
 
                         isNearBaby();
@@ -770,7 +770,7 @@ namespace GameStateManagement
                             elapsedCounterPause = 0;
                             // This sets up the one-off move to the respawn point for the next
                             // update of play.
-                            wtf = true;
+                            respawnPending = true;
                             MediaPlayer.Resume();
 
                             if (gruntsInstance.State == SoundState.Stopped)
@@ -1326,9 +1326,9 @@ namespace GameStateManagement
             playerRectangle.Y = (int)player.Position.Y;
         }
         /// <summary>
-        /// This is the respawn point used after wtf: (900, 50), near the top right.
+        /// This is the respawn point used after respawnPending: (900, 50), near the top right.
         /// </summary>
-        private void updatePlayer() {
+        private void respawnPlayer() {
             //PLAYER TEXTURE
             player.Position = new Vector2(screenWidth - 100, 50);
 
@@ -1839,11 +1839,11 @@ namespace GameStateManagement
         /// </summary>
         public bool pointInsideEllipse(Vector2 pointToCheck, Vector2 ellipsePos, float ellipseHeight, float ellipseWidth)
         {
-            float popop = (float)(Math.Pow(pointToCheck.X - ellipsePos.X, 2) / Math.Pow(ellipseWidth, 2));
-            float pipip = (float)(Math.Pow(pointToCheck.Y - ellipsePos.Y, 2) / Math.Pow(ellipseHeight, 2));
-            float placeholder = popop + pipip;
+            float xTerm = (float)(Math.Pow(pointToCheck.X - ellipsePos.X, 2) / Math.Pow(ellipseWidth, 2));
+            float yTerm = (float)(Math.Pow(pointToCheck.Y - ellipsePos.Y, 2) / Math.Pow(ellipseHeight, 2));
+            float sum = xTerm + yTerm;
             
-            if (placeholder < 1)
+            if (sum < 1)
                 return true;
             return false;
         }
@@ -2018,11 +2018,11 @@ namespace GameStateManagement
                                         fightInteractionDefeat = false;
                                         arghSoundInstance.Play();
                                         // On defeat, play is paused (paused), the player is marked
-                                        // to go back to the respawn point (wtf), and the music is
-                                        // paused. fightInteractionDefeat makes this happen only
-                                        // once until the player leaves the range.
+                                        // to go back to the respawn point (respawnPending), and the
+                                        // music is paused. fightInteractionDefeat makes this happen
+                                        // only once until the player leaves the range.
                                         paused = true;
-                                        wtf = true;
+                                        respawnPending = true;
                                         MediaPlayer.Pause();
 
                                         if (dogFree == true)

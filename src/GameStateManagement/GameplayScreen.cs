@@ -1789,7 +1789,7 @@ namespace GameStateManagement
             //KEYS + DOG   
             if (dogFree == false)
             {
-                if (getDogDistance() < 100)
+                if (getDogDistance() < dogInteractionDistance)
                 {
                     if (dogInteractionPlay == true)
                     {
@@ -1858,7 +1858,7 @@ namespace GameStateManagement
                             // Once the dog is free, it growls while the player is 100 to 200 px
                             // from the laugh and switches to angry barking inside 100 px. Only one
                             // of the two loops is heard at a time, because the other is paused.
-                            if (getLaughDistance() > 100 && getLaughDistance() < 200)
+                            if (getLaughDistance() > crazyLaughInteractionDistance && getLaughDistance() < 200)
                             {
                                 if (dogWalkingSoundInstance.State == SoundState.Playing)
                                 {
@@ -1880,7 +1880,7 @@ namespace GameStateManagement
                                     dogAngrySoundInstance.Pause();
                                 }
                             }
-                            else if (getLaughDistance() < 100)
+                            else if (getLaughDistance() < crazyLaughInteractionDistance)
                             {
                                 if (dogRosnarSoundInstance.State == SoundState.Playing)
                                 {
@@ -1901,7 +1901,7 @@ namespace GameStateManagement
 
                         // The death breath plays once per approach, in the 100 to 150 px ring.
                         // breathOD is set again when the player is 150 px or more away.
-                        if (getLaughDistance() > 100 && getLaughDistance() < 150)
+                        if (getLaughDistance() > crazyLaughInteractionDistance && getLaughDistance() < 150)
                         {
                             if (breathOD == true)
                             {
@@ -1915,7 +1915,7 @@ namespace GameStateManagement
 
                         // Inside 100 px the fight runs. Footsteps are cut, and a fight timer
                         // counts whole seconds the same way the main timers do.
-                        if (getLaughDistance() < 100)
+                        if (getLaughDistance() < crazyLaughInteractionDistance)
                         {
                             if (stepsSoundInstance.State == SoundState.Playing)
                             {

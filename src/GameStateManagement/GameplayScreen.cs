@@ -742,51 +742,51 @@ namespace GameStateManagement
                         playerInsideHouseInteraction();
                         oldInteractionState = currentState;
                     }
-                else
-                {
-                    if (coma == false)
+                    else
                     {
-                        elapsedPause += (float)gameTime.ElapsedGameTime.TotalSeconds;
-                        // This uses the same whole-second counting as the gameplay timers.
-                        elapsedCounterPause += (int)elapsedPause;
-
-                        if (elapsedPause >= 1)
-                            elapsedPause = 0;
-
-                        // After more than 4 counted seconds the laugh is paused. After more than
-                        // 10, play resumes, the grunt plays and the laugh picks up where it left
-                        // off.
-                        if (elapsedCounterPause > 4)
+                        if (coma == false)
                         {
-                            if (laugh.getCue().IsPlaying)
-                            {
-                                laugh.getCue().Pause();
-                            }
-                        }
+                            elapsedPause += (float)gameTime.ElapsedGameTime.TotalSeconds;
+                            // This uses the same whole-second counting as the gameplay timers.
+                            elapsedCounterPause += (int)elapsedPause;
 
-                        if (elapsedCounterPause > 10)
-                        {
-                            paused = false;
-                            elapsedCounterPause = 0;
-                            // This sets up the one-off move to the respawn point for the next
-                            // update of play.
-                            respawnPending = true;
-                            MediaPlayer.Resume();
+                            if (elapsedPause >= 1)
+                                elapsedPause = 0;
 
-                            if (gruntsInstance.State == SoundState.Stopped)
+                            // After more than 4 counted seconds the laugh is paused. After more than
+                            // 10, play resumes, the grunt plays and the laugh picks up where it left
+                            // off.
+                            if (elapsedCounterPause > 4)
                             {
-                                gruntsInstance.Play();
+                                if (laugh.getCue().IsPlaying)
+                                {
+                                    laugh.getCue().Pause();
+                                }
                             }
 
-                            if (laugh.getCue().IsPaused)
+                            if (elapsedCounterPause > 10)
                             {
-                                laugh.getCue().Resume();
+                                paused = false;
+                                elapsedCounterPause = 0;
+                                // This sets up the one-off move to the respawn point for the next
+                                // update of play.
+                                respawnPending = true;
+                                MediaPlayer.Resume();
+
+                                if (gruntsInstance.State == SoundState.Stopped)
+                                {
+                                    gruntsInstance.Play();
+                                }
+
+                                if (laugh.getCue().IsPaused)
+                                {
+                                    laugh.getCue().Resume();
+                                }
+
+
                             }
-
-
                         }
                     }
-                }
                 }
             }
         }

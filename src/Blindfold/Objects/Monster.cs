@@ -102,14 +102,14 @@ namespace Blindfold.Objects
                 if (soundtimer <= 0)
                 {
                     soundtimer = 1000;
-                    Vector3 listenerPosition = new Vector3(this.position.X, this.position.Y, 0);
+                    Vector3 soundPos = new Vector3(this.position.X, this.position.Y, 0);
                     if (leftFoot)
                     {
-                        ObjManager.GAME.SOUNDMANAGER.playSound("monsterstep_l", listenerPosition);
+                        ObjManager.GAME.SOUNDMANAGER.playSound("monsterstep_l", soundPos);
                     }
                     else
                     {
-                        ObjManager.GAME.SOUNDMANAGER.playSound("monsterstep_r", listenerPosition);
+                        ObjManager.GAME.SOUNDMANAGER.playSound("monsterstep_r", soundPos);
                     }
 
                     leftFoot = !leftFoot;

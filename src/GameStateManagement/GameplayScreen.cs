@@ -1326,7 +1326,8 @@ namespace GameStateManagement
             playerRectangle.Y = (int)player.Position.Y;
         }
         /// <summary>
-        /// This is the respawn point used after respawnPending: (900, 50), near the top right.
+        /// This moves the player to the respawn point, (900, 50) near the top right, once
+        /// respawnPending is set.
         /// </summary>
         private void respawnPlayer() {
             //PLAYER TEXTURE
